@@ -1,0 +1,5 @@
+using global::System.Net.Http;
+
+using global::Humanizer;
+
+using global::MudBlazor;
