@@ -7,7 +7,7 @@ using System.Collections.Generic;
 namespace Dalrazo.Blazor.Componentes
 {
 /// <summary>
-/// Layout that hosts the MudBlazor theme, dialog and snackbar providers, a top bar whose button
+/// Layout that hosts the MudBlazor theme, dialog, snackbar and popover providers, a top bar whose button
 /// toggles the navigation drawer, and the page body.
 /// </summary>
 public class BaseLayout : LayoutComponentBase
@@ -25,7 +25,7 @@ public class BaseLayout : LayoutComponentBase
     /// </summary>
     MudTheme theme = new()
     {
-        Palette = new Palette()
+        PaletteLight = new PaletteLight()
         {
             Primary = new MudColor("#6ECBB8"),
             PrimaryDarken = "#2F4858",
@@ -98,6 +98,9 @@ public class BaseLayout : LayoutComponentBase
         builder.AddMarkupContent(4, "\r\n");
         builder.OpenComponent<MudSnackbarProvider>(5);
         builder.CloseComponent();
+        // MudBlazor 7 opens selects and menus only under a popover provider.
+        builder.OpenComponent<MudPopoverProvider>(60);
+        builder.CloseComponent();
         builder.AddMarkupContent(6, "\r\n\r\n");
         builder.OpenComponent<MudLayout>(7);
         builder.AddAttribute(8, "ChildContent", (RenderFragment)(layout =>
@@ -135,7 +138,6 @@ public class BaseLayout : LayoutComponentBase
                     hidden.AddAttribute(27, "Variant", DrawerVariant.Mini);
                     // With hover expansion off, only the toggle button opens the mini drawer.
                     hidden.AddAttribute(28, "OpenMiniOnHover", false);
-                    hidden.AddAttribute(29, "PreserveOpenState", true);
                     // Pushes the drawer below the 50px app bar and shrinks it by the same amount
                     // so it does not overflow.
                     hidden.AddAttribute(30, "Style", "margin-top: var(--mud-appbar-height); height: calc(100% - var(--mud-appbar-height));");
@@ -168,7 +170,6 @@ public class BaseLayout : LayoutComponentBase
                     hidden.AddAttribute(43, "Color", Color.Secondary);
                     hidden.AddAttribute(44, "Variant", DrawerVariant.Temporary);
                     hidden.AddAttribute(45, "OpenMiniOnHover", false);
-                    hidden.AddAttribute(46, "PreserveOpenState", false);
                     // Tucks the overlay under the bar by one eighth of its height: with the 50px
                     // bar the top offset is 50 - 6.25 = 43.75px.
                     hidden.AddAttribute(47, "Style", "        margin-top: calc(var(--mud-appbar-height) - var(--mud-appbar-height)/8) !important;\r\n        height: calc(100% - calc(var(--mud-appbar-height) - var(--mud-appbar-height)/8));");

@@ -129,7 +129,7 @@ namespace Dalrazo.Blazor.Componentes
 
 
 
-        private async Task<TableData<T>> _CargarDatos(TableState p_estado)
+        private async Task<TableData<T>> _CargarDatos(TableState p_estado, System.Threading.CancellationToken p_cancelacion)
         {
             // MudTable pages are zero-based, while the state keeps them one-based: MudTable page 0
             // is stored as Pagina 1. Any change of page, page size or sort column or direction

@@ -74,9 +74,9 @@ namespace Dalrazo.Blazor.Componentes
                 // not listed here.
                 foreach (var column in Columnas.Where(c => !ColumnasVisibles.Contains(c)))
                 {
-                    papel.OpenComponent<MudChip>(8);
+                    papel.OpenComponent<MudChip<string>>(8);
                     papel.AddAttribute(9, "Style", "width: calc(100% - 10px)");
-                    papel.AddAttribute(10, "CloseIcon", Icons.Filled.ChevronRight);
+                    papel.AddAttribute(10, "CloseIcon", Icons.Material.Filled.ChevronRight);
                     // The handler mutates the list passed in as a parameter, so the parent's list
                     // changes in place. EventCallback with this as receiver re-renders this
                     // component afterwards. New columns go to the end of the visible order.
@@ -107,7 +107,7 @@ namespace Dalrazo.Blazor.Componentes
                     item.AddAttribute(9, "ChildContent", (RenderFragment)(boton =>
                     {
                         boton.OpenComponent<MudIcon>(10);
-                        boton.AddAttribute(11, "Icon", Icons.Filled.DoubleArrow);
+                        boton.AddAttribute(11, "Icon", Icons.Material.Filled.DoubleArrow);
                         boton.CloseComponent();
                     }));
                     item.CloseComponent();
@@ -124,7 +124,7 @@ namespace Dalrazo.Blazor.Componentes
                     item.AddAttribute(17, "ChildContent", (RenderFragment)(boton =>
                     {
                         boton.OpenComponent<MudIcon>(18);
-                        boton.AddAttribute(19, "Icon", Icons.Filled.DoubleArrow);
+                        boton.AddAttribute(19, "Icon", Icons.Material.Filled.DoubleArrow);
                         // The same double-arrow icon, rotated to point back toward the hidden
                         // list.
                         boton.AddAttribute(20, "Style", "transform:rotate(180deg)");
@@ -158,10 +158,10 @@ namespace Dalrazo.Blazor.Componentes
                     // appearing only once in ColumnasVisibles, since IndexOf returns the first
                     // match. The add paths in this panel skip columns that are already visible.
                     int index = ColumnasVisibles.IndexOf(column);
-                    papel.OpenComponent<MudChip>(8);
+                    papel.OpenComponent<MudChip<string>>(8);
                     papel.AddAttribute(9, "Color", Color.Primary);
                     papel.AddAttribute(10, "Style", "width:calc(100% - 10px)");
-                    papel.AddAttribute(11, "CloseIcon", Icons.Filled.ChevronLeft);
+                    papel.AddAttribute(11, "CloseIcon", Icons.Material.Filled.ChevronLeft);
                     // Clicking the chip body removes the column from the visible list, which sends
                     // it back to the hidden side.
                     papel.AddAttribute(12, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, e => ColumnasVisibles.Remove(column)));
@@ -183,7 +183,7 @@ namespace Dalrazo.Blazor.Componentes
                         chip.AddAttribute(17, "ChildContent", (RenderFragment)(boton =>
                         {
                             boton.OpenComponent<MudIcon>(18);
-                            boton.AddAttribute(19, "Icon", Icons.Filled.ArrowDropDown);
+                            boton.AddAttribute(19, "Icon", Icons.Material.Filled.ArrowDropDown);
                             boton.CloseComponent();
                         }));
                         chip.CloseComponent();
@@ -205,7 +205,7 @@ namespace Dalrazo.Blazor.Componentes
                         chip.AddAttribute(25, "ChildContent", (RenderFragment)(boton =>
                         {
                             boton.OpenComponent<MudIcon>(26);
-                            boton.AddAttribute(27, "Icon", Icons.Filled.ArrowDropUp);
+                            boton.AddAttribute(27, "Icon", Icons.Material.Filled.ArrowDropUp);
                             boton.CloseComponent();
                         }));
                         chip.CloseComponent();
