@@ -108,7 +108,18 @@ namespace Dalrazo.Blazor.Componentes
         /// <returns>Devuelve la condición a partir de los filtros seleccionados</returns>
         private Condicion CreaCondicion()
         {
-            Condicion v_condicion = Condicion.Crea(string.Empty);
+            // Format of Dalrazo.Filtros: terms "Nombre:Tipo:valor1|valor2" joined by ';', each
+            // value escaped. A selected search gives its column (empty for the whole row), its
+            // type and its text; a filter with selected values gives its name, EsIgualA and them.
+            IEnumerable<string> v_terminos = estado.EstadoBusquedas
+                .Where(b => b.Seleccionado)
+                .Select(b => $"{b.NombreColumna}:{b.TipoBusqueda}:{Uri.EscapeDataString(b.Busqueda)}")
+                .Concat(estado.EstadoFiltros
+                    .Where(f => f.Valores.Any(v => v.Seleccionado))
+                    .Select(f => $"{f.Nombre}:{TipoBusqueda.EsIgualA}:" + string.Join("|",
+                        f.Valores.Where(v => v.Seleccionado).Select(v => Uri.EscapeDataString(v.Valor ?? string.Empty)))));
+
+            Condicion v_condicion = Condicion.Crea(string.Join(";", v_terminos));
 
             return v_condicion;
         }
@@ -253,13 +264,14 @@ namespace Dalrazo.Blazor.Componentes
                 TipoBusqueda = tipoBusqueda
             });
 
-            await tabla.ReloadServerData();
+            await RecargarDatos();
 
             // The clear waits 10 ms and is not awaited, so this method returns without waiting for
-            // the field to be emptied.
+            // the field to be emptied. It runs on another thread, so it goes back through the
+            // renderer's dispatcher.
             Task.Run(async () => {
                 await Task.Delay(10);
-                await campoBusqueda.Clear();
+                await InvokeAsync(campoBusqueda.Clear);
             });
         }
 
