@@ -76,6 +76,11 @@ namespace Dalrazo.Blazor.Tests
             Assert.Equal(2, rutasPedidas.Count);
 
             await Task.Delay(TimeSpan.FromSeconds(4));
+            cookies["token_spyapi_refresco"] = "no-es-un-token";
+            await Assert.ThrowsAnyAsync<ArgumentException>(servicio.DameValorDeParametroAsync);
+            Assert.DoesNotContain("/auth/token", rutasPedidas);
+
+            cookies["token_spyapi_refresco"] = v_refresco;
             string v_nuevo = await servicio.DameValorDeParametroAsync();
 
             Assert.NotEqual(v_token, v_nuevo);
