@@ -1,5 +1,0 @@
-using global::System.Net.Http;
-
-using global::Humanizer;
-
-using global::MudBlazor;
