@@ -302,7 +302,7 @@ namespace Dalrazo.Blazor.Componentes
             parametros.Add("ColumnasVisibles", columnasVisibles);
 
             var dialog = Dialogs.Show<DalrazoTablaAccionColumnas<T>>("Elegir columnas", parametros, new DialogOptions() { CloseButton = true, MaxWidth = MaxWidth.Medium });
-            var resultado = await dialog.Result;
+            await dialog.Result;
         }
 
         private async Task AbrirBarChartDeFiltro(EstadoFiltro p_estadoFiltro)
@@ -313,7 +313,7 @@ namespace Dalrazo.Blazor.Componentes
 
 
             var v_dialog = Dialogs.Show<DalrazoTablaBarChartDeFiltro<T>>(p_estadoFiltro.Etiqueta, v_parametros, new DialogOptions() { CloseButton = true, MaxWidth = MaxWidth.Medium });
-            var v_resultado = await v_dialog.Result;
+            await v_dialog.Result;
         }
 
         #endregion
